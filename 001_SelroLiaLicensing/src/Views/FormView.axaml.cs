@@ -36,7 +36,7 @@ public partial class FormView : UserControl
         
         // Fires with the current value on subscribe and on every reassignment, so each new
         // ContactInfo starts with no highlights and the hint hidden.
-        FormDataProperty.GetObservable(this)
+        this.GetObservable(FormDataProperty)
             .Subscribe(ResetToInitial);
     }
 

@@ -18,10 +18,8 @@ public partial class KeysView : UserControl
         set => SetValue(KeysProperty, value);
     }
 
-    /// <summary>
-    /// Has no InitializeComponent call.
-    /// </summary>
     public KeysView()
     {
+        InitializeComponent();
     }
 }

@@ -6,8 +6,6 @@ using Avalonia.Data;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml;
 using Avalonia.Media;
-using SelroLia.Licensing.Common;
-using SelroLia.Licensing.Common.Data;
 using SelroLia.Licensing.Converters;
 using MsBox.Avalonia;
 

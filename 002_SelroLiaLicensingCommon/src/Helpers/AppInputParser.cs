@@ -115,7 +115,7 @@ namespace SelroLia.Licensing.Common.Helpers
 			{
 				// Both flags are overwritten, so an unrecognised edition clears them.
 				CurrentThreadCountrySpecifics.IsJalratixCad = args[7] == "jalratix";
-				CurrentThreadCountrySpecifics.IsWelbeTor = args[7] == "welbetor";
+				CurrentThreadCountrySpecifics.IsInCad = args[7] == "welbetor";
 			}
 
 			// For simulative oem resources
@@ -123,9 +123,9 @@ namespace SelroLia.Licensing.Common.Helpers
 			{
 				ResourceManagerFallbackWrap.WrapJalratixResources(typeof(Resources), cultureObject.DisplayName);
 			}
-			else if (CurrentThreadCountrySpecifics.IsWelbeTor)
+			else if (CurrentThreadCountrySpecifics.IsInCad)
 			{
-				ResourceManagerFallbackWrap.WrapWelbeTorResources(typeof(Resources), cultureObject.DisplayName);
+				ResourceManagerFallbackWrap.WrapInCadResources(typeof(Resources), cultureObject.DisplayName);
 			}
 
 			if (student)

@@ -18,7 +18,7 @@ public static class KeyHelper
     {
         if (string.IsNullOrWhiteSpace(filePath) || !File.Exists(filePath))
         {
-            return Resources.FileNotFound;
+            return string.Format(Resources.FileNotFound, filePath);
         }
 
         var msgCollection = new List<string>();

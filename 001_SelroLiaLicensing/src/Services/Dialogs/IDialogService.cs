@@ -42,7 +42,7 @@ namespace SelroLia.Licensing.Services.Dialogs
         /// <param name="viewModel">ViewModel</param>
         /// <param name="parameters">Параметры окна</param>
         /// <returns>Результат обработки кнопки</returns>
-        public Task<string> ShowDialogWindowAsync<TViewModel>(TViewModel viewModel, (int videModeId, int componentsStackPanelHeight) parameters)
+        public Task<string> ShowDialogWindowAsync<TViewModel>(TViewModel viewModel, (int Height, int Width) parameters)
             where TViewModel : ISetFullApi<string>, IInput;
     }
 }

@@ -13,7 +13,7 @@ namespace SelroLia.Licensing.Views.Controls.Dialogs
         /// <summary>
         /// Defaults to Ok, so closing without SetButtonResult still reports Ok.
         /// </summary>
-        private string? _buttonResult = Resources.Ok;
+        private string? _buttonResult = Common.Properties.Resources.Ok;
         private Action? _closeAction;
 
         #endregion

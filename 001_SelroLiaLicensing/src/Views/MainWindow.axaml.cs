@@ -214,25 +214,33 @@ public partial class MainWindow : Window
         }
     }
 
-    internal static List<FilePickerFileType> FileTypes(string filter) =>
+    /// <summary>
+    /// The file types of a resource filter shaped "Description|*.ext".
+    /// </summary>
+    private static List<FilePickerFileType> FileTypes(string filter) =>
         [.. FilterUtils.ParseFileFilters([filter]).Select(f => new FilePickerFileType(f.Description) { Patterns = f.Extensions })];
+
+    internal static async Task<string?> PickFileToOpenAsync(IFileDialogService fileDialogService, string title, string filter) =>
+        (await fileDialogService.ShowOpenFileDialogAsync(new FilePickerOpenOptions { Title = title, FileTypeFilter = FileTypes(filter) }))
+            ?.FirstOrDefault();
+
+    internal static Task<string?> PickFileToSaveAsync(IFileDialogService fileDialogService, string title, string filter) =>
+        fileDialogService.ShowSaveFileDialogAsync(new FilePickerSaveOptions { Title = title, FileTypeChoices = FileTypes(filter) });
 
     /// <summary>
     /// Applies the code file that the user picks and tells the outcome; the rehost window applies a
     /// transfer file the same way.
     /// </summary>
-    internal static async Task ApplyKeyAsync(Window window, IFileDialogService fileDialogService, IDialogService dialogService,
+    internal static async Task ApplyKeyAsync(string? title, IFileDialogService fileDialogService, IDialogService dialogService,
         string pickerTitle, string fileFilter)
     {
-        List<string>? paths = await fileDialogService.ShowOpenFileDialogAsync(
-            new FilePickerOpenOptions { Title = pickerTitle, FileTypeFilter = FileTypes(fileFilter) });
-        if (paths is not [string path, ..])
+        if (await PickFileToOpenAsync(fileDialogService, pickerTitle, fileFilter) is not { } path)
             return;
 
         if (KeyHelper.ApplyKey(path) is { } message)
-            await dialogService.ShowErrorMessageAsync(window.Title!, Common.Properties.Resources.ActivationError + "\n" + message, path);
+            await dialogService.ShowErrorMessageAsync(title!, Common.Properties.Resources.ActivationError + "\n" + message, path);
         else
-            await dialogService.ShowInfoMessageAsync(window.Title!, Common.Properties.Resources.ActivationSuccess);
+            await dialogService.ShowInfoMessageAsync(title!, Common.Properties.Resources.ActivationSuccess);
     }
 
     private async void OnSaveRequestClick(object? sender, RoutedEventArgs e)
@@ -244,11 +252,8 @@ public partial class MainWindow : Window
         {
             await FormData.SaveAsync();
 
-            string? path = await FileDialogService.ShowSaveFileDialogAsync(new FilePickerSaveOptions
-            {
-                Title = Common.Properties.Resources.C2vTitle,
-                FileTypeChoices = FileTypes(Common.Properties.Resources.C2vFileFilter)
-            });
+            string? path = await PickFileToSaveAsync(FileDialogService,
+                Common.Properties.Resources.C2vTitle, Common.Properties.Resources.C2vFileFilter);
             if (string.IsNullOrEmpty(path))
                 return;
 
@@ -267,7 +272,7 @@ public partial class MainWindow : Window
     }
 
     private async void OnApplyKeyClick(object? sender, RoutedEventArgs e) =>
-        await ApplyKeyAsync(this, FileDialogService, DialogService,
+        await ApplyKeyAsync(Title, FileDialogService, DialogService,
             Common.Properties.Resources.SelectKeyTitle, Common.Properties.Resources.V2cFileFilter);
 
     private async void OnComponentVersionsClick(object? sender, RoutedEventArgs e) =>

@@ -4,7 +4,6 @@ using System.IO.Compression;
 using Aladdin.HASP;
 using Avalonia.Controls;
 using Avalonia.Interactivity;
-using Avalonia.Platform.Storage;
 using SelroLia.Licensing.Common.Contracts;
 using SelroLia.Licensing.Common.Services.Licensing;
 using SelroLia.Licensing.Services.Dialogs;
@@ -43,11 +42,8 @@ public partial class RehostWindow : Window
 
     private async void OnStep1Click(object? sender, RoutedEventArgs e)
     {
-        string? path = await FileDialogService.ShowSaveFileDialogAsync(new FilePickerSaveOptions
-        {
-            Title = Properties.Resources.RecipientFileTitle,
-            FileTypeChoices = MainWindow.FileTypes(Properties.Resources.RecipientFileFilter)
-        });
+        string? path = await MainWindow.PickFileToSaveAsync(FileDialogService,
+            Properties.Resources.RecipientFileTitle, Properties.Resources.RecipientFileFilter);
         if (string.IsNullOrEmpty(path))
             return;
 
@@ -67,19 +63,12 @@ public partial class RehostWindow : Window
             return;
         }
 
-        List<string>? recipientPaths = await FileDialogService.ShowOpenFileDialogAsync(new FilePickerOpenOptions
-        {
-            Title = Properties.Resources.RecipientFileTitle,
-            FileTypeFilter = MainWindow.FileTypes(Properties.Resources.RecipientFileFilter)
-        });
-        if (recipientPaths is not [string recipientPath, ..])
+        if (await MainWindow.PickFileToOpenAsync(FileDialogService,
+                Properties.Resources.RecipientFileTitle, Properties.Resources.RecipientFileFilter) is not { } recipientPath)
             return;
 
-        string? path = await FileDialogService.ShowSaveFileDialogAsync(new FilePickerSaveOptions
-        {
-            Title = Properties.Resources.RehostFileTitle,
-            FileTypeChoices = MainWindow.FileTypes(Properties.Resources.RehostFileFilter)
-        });
+        string? path = await MainWindow.PickFileToSaveAsync(FileDialogService,
+            Properties.Resources.RehostFileTitle, Properties.Resources.RehostFileFilter);
         if (string.IsNullOrEmpty(path))
             return;
 
@@ -93,6 +82,6 @@ public partial class RehostWindow : Window
     }
 
     private async void OnStep3Click(object? sender, RoutedEventArgs e) =>
-        await MainWindow.ApplyKeyAsync(this, FileDialogService, DialogService,
+        await MainWindow.ApplyKeyAsync(Title, FileDialogService, DialogService,
             Properties.Resources.RehostFileTitle, Properties.Resources.RehostFileFilter);
 }

@@ -30,6 +30,10 @@ public class LicensingTests
     }
 
     [Fact]
+    public void QuoteInAnArgumentIsEscaped() =>
+        Assert.Equal("\"say\\\"hi\"", ArgumentUtils.QuoteArgs("say\"hi"));
+
+    [Fact]
     public void ApplyKeyNamesAMissingFile()
     {
         string path = Path.Combine(TestEnvironment.Root, "missing.v2c");

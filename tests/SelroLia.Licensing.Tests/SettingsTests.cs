@@ -1,5 +1,8 @@
+using System.Globalization;
+using System.Resources;
 using SelroLia.Licensing.Common.Contracts;
 using SelroLia.Licensing.Common.Helpers;
+using SelroLia.Licensing.Common.Utils;
 
 namespace SelroLia.Licensing.Tests;
 
@@ -53,6 +56,14 @@ public class SettingsTests
         AppLaunchContext context = await AppInputParser.CheckInputArgs(["activation"]);
 
         Assert.Equal(("zh-Hans", "zh-Hans"), (context.FormData.Language, Common.Properties.Resources.Culture.Name));
+    }
+
+    [Fact]
+    public void EditionResourcesAreFoundForALanguageCode()
+    {
+        Assert.True(ResourceManagerFallbackWrap.WrapInCadResources(typeof(EditionResources), "de"));
+
+        Assert.Equal("Edition", EditionResources.ResourceManager.GetString("Title", CultureInfo.InvariantCulture));
     }
 
     [Fact]
@@ -118,4 +129,16 @@ public class SettingsTests
         Assert.Contains("email или информация о студже ivan@example.com", contact.ToLetterContent());
         Assert.Equal("Защита FLEX hasp - запрос ознакомительного ключа для TRIAL версии", contact.ToLetterSubject());
     }
+}
+
+/// <summary>
+/// Shaped like a generated resources class, with no set of its own; EditionResources.i.de.resx is
+/// its edition set.
+/// </summary>
+internal static class EditionResources
+{
+    private static ResourceManager? resourceMan;
+
+    internal static ResourceManager ResourceManager =>
+        resourceMan ??= new ResourceManager(typeof(EditionResources).FullName!, typeof(EditionResources).Assembly);
 }

@@ -328,8 +328,15 @@ public partial class MainWindow : Window
 
     private async void OnApplySearchOptionsClick(object? sender, RoutedEventArgs e)
     {
-        await SearchData.SaveAsync();
-        await DialogService.ShowInfoMessageAsync(Title!, Common.Properties.Resources.InfoRestartApp);
+        try
+        {
+            await SearchData.SaveAsync();
+            await DialogService.ShowInfoMessageAsync(Title!, Common.Properties.Resources.InfoRestartApp);
+        }
+        catch (Exception ex)
+        {
+            await DialogService.ShowErrorMessageAsync(Title!, ex.Message);
+        }
     }
 
     private async void OnRetrySearchClick(object? sender, RoutedEventArgs e)

@@ -128,12 +128,14 @@ namespace SelroLia.Licensing.Common.Helpers
 
 			// Shared Settings
 
-			CurrentUser.TryLoad(hkcu.OpenSubKey(SharedRegistryPath));
-			// These opened keys are not disposed here, unlike the product keys above.
-			LocalMachine.TryLoad(hklm.OpenSubKey(SharedRegistryPath));
+			using var sharedCurrentUser = hkcu.OpenSubKey(SharedRegistryPath);
+			CurrentUser.TryLoad(sharedCurrentUser);
+			using var sharedLocalMachine = hklm.OpenSubKey(SharedRegistryPath);
+			LocalMachine.TryLoad(sharedLocalMachine);
 			// Loaded after the 64-bit path, so values present in the WOW6432Node key win for
 			// LocalMachine.
-			LocalMachine.TryLoad(hklm.OpenSubKey(SharedRegistryWow6432Path));
+			using var sharedLocalMachineWow6432 = hklm.OpenSubKey(SharedRegistryWow6432Path);
+			LocalMachine.TryLoad(sharedLocalMachineWow6432);
 		}
 
 		/// <summary>
@@ -233,27 +235,24 @@ namespace SelroLia.Licensing.Common.Helpers
 			}
 		}
 
+		/// <summary>
+		/// A write failure (for example, no rights to the disk) reaches the caller, as a registry
+		/// failure does on Windows.
+		/// </summary>
 		private async Task SaveToJsonAsync()
 		{
-			try
+			var dir = Path.GetDirectoryName(_configFile);
+
+			if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
 			{
-				var dir = Path.GetDirectoryName(_configFile);
-
-				if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
-				{
-					Directory.CreateDirectory(dir);
-				}
-
-				// Serialises the whole object, including IsAdminMode and computed flags; on load
-				// IsAdminMode has a private setter and is not taken from the file.
-				var jsonString = JsonSerializer.Serialize(this, _jsonOptions);
-
-				await File.WriteAllTextAsync(_configFile, jsonString, Encoding.UTF8);
+				Directory.CreateDirectory(dir);
 			}
-			catch (Exception)
-			{
-				// Игнорируем ошибки записи (например, нет прав на диск)
-			}
+
+			// Serialises the whole object, including IsAdminMode and computed flags; on load
+			// IsAdminMode has a private setter and is not taken from the file.
+			var jsonString = JsonSerializer.Serialize(this, _jsonOptions);
+
+			await File.WriteAllTextAsync(_configFile, jsonString, Encoding.UTF8);
 		}
 
 		/// <summary>

@@ -72,9 +72,9 @@ namespace SelroLia.Licensing.Common.Utils
                 return "\"\"";
             }
 
-            // Arguments with no whitespace are returned unquoted. The caller gets the input back
-            // unchanged.
-            if (arg.IndexOfAny(new[] { ' ', '\t', '\r', '\n' }) < 0)
+            // Arguments with no whitespace and no quote are returned unquoted. The caller gets the
+            // input back unchanged.
+            if (arg.IndexOfAny(new[] { ' ', '\t', '\r', '\n', '\"' }) < 0)
             {
                 return arg;
             }

@@ -141,7 +141,7 @@ namespace SelroLia.Licensing.Common.Utils
             // The resource base name is the existing base name followed by the infix and language.
             // For base name X.Resources, infix ".i" and language "de", it looks for
             // X.Resources.i.de.
-            var normalCase = fallback.BaseName + prefix + originalLang;
+            var normalCase = fallback.BaseName + prefix + "." + originalLang;
             ResourceManager? needManager = null;
             foreach (var baseName in res.Assembly.GetManifestResourceNames())
             {

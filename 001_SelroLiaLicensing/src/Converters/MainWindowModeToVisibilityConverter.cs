@@ -27,8 +27,8 @@ public class MainWindowModeToVisibilityConverter : IValueConverter
         Enum.TryParse(typeof(MainWindowMode), parameter?.ToString(), true, out object? result);
         MainWindowMode matchMode = result != null ? (MainWindowMode)result : MainWindowMode.Default;
 
-        // A null mode never matches.
-        if (value != null && (MainWindowMode)value == matchMode)
+        // A null mode never matches, and a mode registered as hidden is never visible.
+        if (value != null && (MainWindowMode)value == matchMode && !_hiddenModes.Contains(matchMode))
         {
             return true;
         }

@@ -65,6 +65,8 @@ public partial class SearchOptionsView : UserControl
 
     private SearchOptions? _originalOptions;
 
+    private SearchOptions? _attachedOptions;
+
     public SearchOptionsView()
     {
         InitializeComponent();
@@ -82,7 +84,7 @@ public partial class SearchOptionsView : UserControl
         {
             // Unsubscribe before dropping the baseline. Otherwise edits to a previously bound
             // object would keep recomputing HasChanges against the new one.
-            DetachPropertyChanged(_originalOptions);
+            DetachPropertyChanged(_attachedOptions!);
             _originalOptions = null;
         }
 
@@ -90,7 +92,7 @@ public partial class SearchOptionsView : UserControl
         {
             // Сохраняем "исходное состояние" отдельно для подсчёта HasChanges
             _originalOptions = newOptions.Copy();
-            AttachPropertyChanged(newOptions);
+            AttachPropertyChanged(_attachedOptions = newOptions);
         }
 
         UpdateHasChanges();

@@ -15,26 +15,23 @@ public class CountToVisibilityConverter : IValueConverter
 
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
-        Parameter? parameter1;
+        Parameter mode;
         if (parameter == null)
-            parameter1 = Parameter.Normal;
+            mode = Parameter.Normal;
         else
         {
             Enum.TryParse(typeof(Parameter), parameter.ToString(), true, out var val);
             if (val != null)
-                parameter1 = (Parameter)val;
+                mode = (Parameter)val;
             else
-                parameter1 = Parameter.Normal;
+                mode = Parameter.Normal;
         }
-        bool flag;
-        if (value is int && (int)value == 0)
-            flag = false;
+        bool hasItems;
+        if (value is int count && count == 0)
+            hasItems = false;
         else
-            flag = !(value is Array) ? value != null : ((Array)value).Length != 0;
-        bool parameter2 = flag;
-        Parameter? nullable = parameter1;
-        Parameter parameter3 = Parameter.Normal;
-        return parameter2 == (nullable.GetValueOrDefault() == parameter3 & nullable.HasValue);
+            hasItems = value is not Array array ? value != null : array.Length != 0;
+        return hasItems == (mode == Parameter.Normal);
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -46,17 +46,17 @@ public class DaysConverter : IValueConverter
                 // 112 gives Days rather than Days2.
                 if (days % 100 is > 10 and < 20)
                 {
-                    return string.Format("Осталось", Array.Empty<object>());
+                    return "Осталось";
                 }
 
                 switch (days2)
                 {
                     case 1:
-                        return string.Format("Остался", Array.Empty<object>());
+                        return "Остался";
                     case >= 2 and <= 4:
-                        return string.Format("Осталось", Array.Empty<object>());
+                        return "Осталось";
                     default:
-                        return string.Format("Осталось", Array.Empty<object>());
+                        return "Осталось";
                 }
             }
 
@@ -76,17 +76,17 @@ public class DaysConverter : IValueConverter
 
                 if (days % 100 is > 10 and < 20)
                 {
-                    return string.Format(Resources.Days, Array.Empty<object>());
+                    return Resources.Days;
                 }
 
                 switch (days2)
                 {
                     case 1:
-                        return string.Format(Resources.Day, Array.Empty<object>());
+                        return Resources.Day;
                     case >= 2 and <= 4:
-                        return string.Format(Resources.Days2, Array.Empty<object>());
+                        return Resources.Days2;
                     default:
-                        return string.Format(Resources.Days, Array.Empty<object>());
+                        return Resources.Days;
                 }
             }
             else
@@ -112,17 +112,17 @@ public class DaysConverter : IValueConverter
 
                 if (days % 100 is > 10 and < 20)
                 {
-                    return string.Format(Resources.Days, Array.Empty<object>());
+                    return Resources.Days;
                 }
 
                 switch (days2)
                 {
                     case 1:
-                        return string.Format(Resources.Day, Array.Empty<object>());
+                        return Resources.Day;
                     case >= 2 and <= 4:
-                        return string.Format(Resources.Days2, Array.Empty<object>());
+                        return Resources.Days2;
                     default:
-                        return string.Format(Resources.Days, Array.Empty<object>());
+                        return Resources.Days;
                 }
             }
             else

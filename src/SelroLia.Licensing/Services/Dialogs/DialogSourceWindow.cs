@@ -55,10 +55,9 @@ public class DialogSourceWindow : IDialogService
             WindowStartupLocation = WindowStartupLocation.CenterOwner
         };
 
-        var result = await MessageBoxManager
+        return await MessageBoxManager
             .GetMessageBoxCustom(messageBoxCustomParams)
             .ShowWindowDialogAsync(_window);
-        return result;
     }
 
     public async Task ShowTaskExceptionMsgAsync(Exception exception, string defaultMessage, string v2cFilePath = null)

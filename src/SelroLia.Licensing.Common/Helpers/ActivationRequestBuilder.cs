@@ -42,44 +42,44 @@ public static class ActivationRequestBuilder
                 await jsonStream.CopyToAsync(entryStream);
             }
 
-            using (MemoryStream jsonStream = new())
+            using (MemoryStream xmlStream = new())
             {
-                contactInfo.SaveXml(jsonStream);
-                jsonStream.Position = 0;
+                contactInfo.SaveXml(xmlStream);
+                xmlStream.Position = 0;
 
                 ZipArchiveEntry entry = archive.CreateEntry("contact_info.xml");
                 using Stream entryStream = entry.Open();
-                await jsonStream.CopyToAsync(entryStream);
+                await xmlStream.CopyToAsync(entryStream);
             }
 
             // Collects status lines for the exception message. The Guardant status is always
             // added; the Sentinel status only on failure.
-            string exception = Resources.C2vError;
+            string exceptionMessage = Resources.C2vError;
             // Sentinel keys are queried only on Windows. Elsewhere, Guardant alone must succeed.
             if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
             {
                 (bool haspOk, var haspStatus) = HaspService.SaveC2V(archive, machineName);
-                exception += !haspOk ? $"\n{nameof(Aladdin.HASP.HaspStatus)}.{haspStatus}" : string.Empty;
+                exceptionMessage += !haspOk ? $"\n{nameof(Aladdin.HASP.HaspStatus)}.{haspStatus}" : string.Empty;
 
                 (bool guardantOk, grdlic.Status guardantStatus) = await GuardantService.SaveC2VAsync(
                     archive, contactInfo.AppType, machineName);
-                exception += $"\nGuardantStatus.{guardantStatus}";
+                exceptionMessage += $"\nGuardantStatus.{guardantStatus}";
 
                 // One successful source is enough; the method throws only when both fail.
                 if (!haspOk && !guardantOk)
                 {
-                    throw new OperationCanceledException(exception);
+                    throw new OperationCanceledException(exceptionMessage);
                 }
             }
             else
             {
                 (bool guardantOk, grdlic.Status guardantStatus) = await GuardantService.SaveC2VAsync(
                     archive, contactInfo.AppType, machineName);
-                exception += $"\nGuardantStatus.{guardantStatus}";
+                exceptionMessage += $"\nGuardantStatus.{guardantStatus}";
 
                 if (!guardantOk)
                 {
-                    throw new OperationCanceledException(exception);
+                    throw new OperationCanceledException(exceptionMessage);
                 }
             }
         });

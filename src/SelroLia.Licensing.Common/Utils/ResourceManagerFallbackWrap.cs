@@ -112,7 +112,7 @@ namespace SelroLia.Licensing.Common.Utils
         /// The type must look like a generated resources class, with a static ResourceManager
         /// property and a static resourceMan field. The current manager becomes the fallback.
         /// </summary>
-        private static bool WrapResources(Type res, string prefix, string originalLang)
+        private static bool WrapResources(Type res, string infix, string originalLang)
         {
             if (res.GetProperty(
                     "ResourceManager", 
@@ -141,20 +141,20 @@ namespace SelroLia.Licensing.Common.Utils
             // The resource base name is the existing base name followed by the infix and language.
             // For base name X.Resources, infix ".i" and language "de", it looks for
             // X.Resources.i.de.
-            var normalCase = fallback.BaseName + prefix + "." + originalLang;
-            ResourceManager? needManager = null;
-            foreach (var baseName in res.Assembly.GetManifestResourceNames())
+            var editionBaseName = fallback.BaseName + infix + "." + originalLang;
+            ResourceManager? editionManager = null;
+            foreach (var resourceName in res.Assembly.GetManifestResourceNames())
             {
                 // The match is a case-insensitive prefix, so a satellite name such as
                 // X.Resources.i.de.resources also qualifies. The first hit wins.
-                if (baseName.StartsWith(normalCase, StringComparison.OrdinalIgnoreCase))
+                if (resourceName.StartsWith(editionBaseName, StringComparison.OrdinalIgnoreCase))
                 {
-                    needManager = new ResourceManagerFallbackWrap(new(normalCase, res.Assembly), fallback);
+                    editionManager = new ResourceManagerFallbackWrap(new(editionBaseName, res.Assembly), fallback);
                     break;
                 }
             }
 
-            if (needManager is null)
+            if (editionManager is null)
             {
                 return false;
             }
@@ -167,7 +167,7 @@ namespace SelroLia.Licensing.Common.Utils
             // This overwrites the cached static manager, so later property reads in the resources
             // class go through the wrapper. It does not check whether a wrapper is already
             // installed.
-            rmField.SetValue(null, needManager);
+            rmField.SetValue(null, editionManager);
             return true;
         }
     }

@@ -227,9 +227,9 @@ namespace SelroLia.Licensing.Common.Helpers
 
 					// The same LocalMachine values are mirrored to the WOW6432Node path so both
 					// registry views read alike.
-					using (var key2 = hklm.CreateSubKey(SharedRegistryWow6432Path))
+					using (var wow6432Key = hklm.CreateSubKey(SharedRegistryWow6432Path))
 					{
-						LocalMachine.Apply(key2);
+						LocalMachine.Apply(wow6432Key);
 					}
 				}
 			}

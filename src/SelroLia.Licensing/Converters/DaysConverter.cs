@@ -31,7 +31,7 @@ public class DaysConverter : IValueConverter
 
         // The last digit picks the Russian form: 1 gives Day, 2–4 gives Days2, anything else gives
         // Days; e.g. 23 gives Days2.
-        int days2 = days % 10;
+        int lastDigit = days % 10;
         if (parameter != null && parameter.ToString() == "Rest")
         {
             var cultureName = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
@@ -49,7 +49,7 @@ public class DaysConverter : IValueConverter
                     return "Осталось";
                 }
 
-                switch (days2)
+                switch (lastDigit)
                 {
                     case 1:
                         return "Остался";
@@ -79,7 +79,7 @@ public class DaysConverter : IValueConverter
                     return Resources.Days;
                 }
 
-                switch (days2)
+                switch (lastDigit)
                 {
                     case 1:
                         return Resources.Day;
@@ -115,7 +115,7 @@ public class DaysConverter : IValueConverter
                     return Resources.Days;
                 }
 
-                switch (days2)
+                switch (lastDigit)
                 {
                     case 1:
                         return Resources.Day;
